@@ -283,6 +283,7 @@ public class SceneController : MonoBehaviour
 		// smallest, so it can overshoot below zero and end.
 		while (payOut > 0)
         {
+			tempValToSub = moneyObjects[0];
 			foreach (GameObject moneyObjCheck in moneyObjects)
 			{
 				if (payOut - moneyObjCheck.GetComponent<Dragable>().type > 0)

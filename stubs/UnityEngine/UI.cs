@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
     public class InputField : Component
     {
-        public string text;
+        public string text = "";
     }
 
     public class Button : Component
